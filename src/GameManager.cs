@@ -72,8 +72,8 @@ void Start () {
 	   if(TimerObject.GetComponent<TimerScript>().Timing <0.1)
 	   {
 			GameOver.SetActive (true);			
-			// Update keeps running after timeScale is set to 0, so this flag keeps the loss ad to
-			// a single showing.
+			// Update keeps running after timeScale is set to 0, so this flag keeps the loss ad and
+			// the fail sound to a single showing.
 			if(!ChartboostAdDisplayed)
 				{
 		   		ChartboostAdDisplayed=true;
@@ -83,13 +83,13 @@ void Start () {
 		    	Advertisement.Show();
 		    	else
 		    	AdMob.showInterstitial();
-				}
 
-	  		if(Parameters.Variables.Sound)
-	  			{
-	  			Player.GetComponent<AudioSource>().Pause();
-	  			AudioSource.PlayClipAtPoint(LevelFail,Player.transform.position,2.0f);
-	  			}
+	  			if(Parameters.Variables.Sound)
+	  				{
+	  				Player.GetComponent<AudioSource>().Pause();
+	  				AudioSource.PlayClipAtPoint(LevelFail,Player.transform.position,2.0f);
+	  				}
+				}
 
 	  		if(Input.GetKeyDown(KeyCode.Escape))
 	    		{

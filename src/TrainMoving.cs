@@ -47,11 +47,12 @@ public class TrainMoving : MonoBehaviour {
 
 	void Update () 
 	{
-	// Escape toggles the pause overlay and timeScale.
+	// Escape toggles the pause overlay, timeScale and isGamePaused, as the Pause and Resume buttons do.
 	if(Input.GetKeyDown(KeyCode.Escape) && !instructionsOn)
 		{
 		if(!Pause)
 			{
+			Parameters.Variables.isGamePaused=true;
 			AdMob.StartAdMob();
 			AdMob.showInterstitial();
 			Time.timeScale=0;
@@ -60,6 +61,7 @@ public class TrainMoving : MonoBehaviour {
 			}
     	else if(Pause)
 			{
+			Parameters.Variables.isGamePaused=false;
 			Time.timeScale=1;
 			GamePause.SetActive(false);
 			Pause=false;
@@ -195,9 +197,18 @@ void HeadLight()
         } 
     }
 
+    /// <summary>
+    /// Switches to the next LookatPoint view, wrapping round after the last.
+    /// </summary>
     void MoveCamera()
     {
-		
+		for(int i=0;i<LookatPoint.Length;i++)
+			if(LookatPoint[i].activeSelf)
+			{
+			LookatPoint[i].SetActive(false);
+			LookatPoint[(i+1)%LookatPoint.Length].SetActive(true);
+			break;
+			}
     }
 
     void Horn()
