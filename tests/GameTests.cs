@@ -46,14 +46,20 @@ public class GameTests
 
 	string Win() { return Run("click Play", "slide 10", "wait 4", "click BreakOn", "wait 4"); }
 
+	// The saved setting, the shared flag, the menu music and the sound button all tell one state.
+	static void AssertSound(bool on)
+	{
+		Assert.Equal(on ? 1 : 0, PlayerPrefs.GetInt("sound"));
+		Assert.Equal(on, Parameters.Variables.Sound);
+		Assert.Equal(on, Get("Main Camera").GetComponent<AudioSource>().isPlaying);
+		Assert.Equal(!on, Shown("Soundoff"));
+	}
+
 	[Fact]
 	public void MainMenuStartTurnsSoundOnAndUnlocksLevelOne()
 	{
-		Assert.Equal(1, PlayerPrefs.GetInt("sound"));
+		AssertSound(true);
 		Assert.Equal(1, PlayerPrefs.GetInt("Level1"));
-		Assert.True(Parameters.Variables.Sound);
-		Assert.True(Get("Main Camera").GetComponent<AudioSource>().isPlaying);
-		Assert.False(Shown("Soundoff"));
 	}
 
 	[Fact]
@@ -64,13 +70,9 @@ public class GameTests
 		Assert.False(Parameters.Variables.Sound);
 		Run("click PlayButton", "click Back");
 		Assert.Equal("MainMenuScene", Application.loadedLevelName);
-		Assert.False(Get("Main Camera").GetComponent<AudioSource>().isPlaying);
-		Assert.True(Shown("Soundoff"));
+		AssertSound(false);
 		Run("click Soundoff");
-		Assert.Equal(1, PlayerPrefs.GetInt("sound"));
-		Assert.True(Parameters.Variables.Sound);
-		Assert.True(Get("Main Camera").GetComponent<AudioSource>().isPlaying);
-		Assert.False(Shown("Soundoff"));
+		AssertSound(true);
 	}
 
 	[Fact]
