@@ -59,16 +59,17 @@ void Start () {
 	// Update is called once per frame
 	void Update () {
 	   // The same point array is indexed CurrentLevel-1. Example: level 4 checks Points[3].
-	   if(Vector3.Distance(Points[PlayerPrefs.GetInt("CurrentLevel")-1].transform.position,Player.transform.position)<3.0 && Player.GetComponent<MoveTrain>().trainspeed<1.0f)
+	   if(Vector3.Distance(Points[PlayerPrefs.GetInt("CurrentLevel")-1].transform.position,Player.transform.position)<3.0 && Player.GetComponent<MoveTrain>().trainspeed<1.0f && !VictoryInitiated)
 	   {
 	  	 VictoryInitiated=true;
 	  	 Debug.Log("PlayerWon");
 	   	 StartCoroutine(InitiateVictory());   	
-	  	if(Input.GetKeyDown(KeyCode.Escape))
+	   }
+	   // The victory advances CurrentLevel, so Escape after a win is checked on the flag, not the point.
+	   if(VictoryInitiated && Input.GetKeyDown(KeyCode.Escape))
 	    {
 	   	Application.LoadLevel("LevelSelectionScene");
 	    }
-	   }
 	   if(TimerObject.GetComponent<TimerScript>().Timing <0.1)
 	   {
 			GameOver.SetActive (true);			

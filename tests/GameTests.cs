@@ -203,6 +203,8 @@ public class GameTests
 		Assert.Equal(2, PlayerPrefs.GetInt("CurrentLevel"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Level2"));
 		Assert.Equal(0, Time.timeScale);
+		Run("click Pause", "click Resume", "wait 2");
+		Assert.False(PlayerPrefs.HasKey("Level3"));
 		Run("click Next");
 		Assert.Equal("LevelSelectionScene", Application.loadedLevelName);
 		Assert.True(Shown("Level2"));
