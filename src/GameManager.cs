@@ -144,65 +144,65 @@ void SetWeatherAndTimeOfDay()
 			    Player.transform.position=new Vector3(-35.9f,2.4f,-175.9f);
 	    		Player.GetComponent<SplineController>().goInReverse=true;
 	 	   		// 30 seconds shows on the timer as 00:30.
-	 	   		Parameters.Constants.TimeLimit=30+0;
+	 	   		Parameters.Constants.TimeLimit=30;
 			break;
 			
 			case 2:
 	    		Player.transform.position=new Vector3(111f,2.2f,-143.8f);
 	    		Player.GetComponent<SplineController>().goInReverse=false;
-	    		Parameters.Constants.TimeLimit=40+0;
+	    		Parameters.Constants.TimeLimit=40;
 			break;
 			
 			case 3:
 	    		Player.transform.position=new Vector3(-144.22f,2.2f,-29.95f);
 	    		Player.GetComponent<SplineController>().goInReverse=true;
-	    		Parameters.Constants.TimeLimit=41+0;
+	    		Parameters.Constants.TimeLimit=41;
 			    GameLight.GetComponent<Light>().intensity=0.5f;
 			break;
 			
 			case 4:
 	    		Player.transform.position=new Vector3(207.94f,2.2f,-57.8f);
 	    		Player.GetComponent<SplineController>().goInReverse=false;
-	   			Parameters.Constants.TimeLimit=40+0;
+	   			Parameters.Constants.TimeLimit=40;
 			break;
 			
 			case 5:
 	    		GameLight.GetComponent<Light>().intensity=0.63f;
 	    		Player.transform.position=new Vector3(-232.3f,2.2f,240.1f);
 	    		Player.GetComponent<SplineController>().goInReverse=false;
-	    		Parameters.Constants.TimeLimit=35+0;
+	    		Parameters.Constants.TimeLimit=35;
 			break;
 			
 			case 6:
 	    		Player.transform.position=new Vector3(-87.7f,2.2f,271.71f);
 	    		Player.GetComponent<SplineController>().goInReverse=true;
-	   			Parameters.Constants.TimeLimit=35+0;
+	   			Parameters.Constants.TimeLimit=35;
 			break;
 			
 			case 7:
 	    		Player.transform.position=new Vector3(-71.7f,2.2f,271.74f);
 	    		Player.GetComponent<SplineController>().goInReverse=false;
-	  			Parameters.Constants.TimeLimit=52+0;
+	  			Parameters.Constants.TimeLimit=52;
 			break;
 		
 			case 8:
 	    		Player.transform.position=new Vector3(-247.3f,2.2f,239.96f);
 	    		Player.GetComponent<SplineController>().goInReverse=true;
-	    		Parameters.Constants.TimeLimit=55+0;
+	    		Parameters.Constants.TimeLimit=55;
 			break;
 			
 			case 9:
 	    		GameLight.GetComponent<Light>().intensity=0.2f;
 	    		Player.transform.position=new Vector3(-87.7f,2.2f,271.71f);
 	    		Player.GetComponent<SplineController>().goInReverse=true;
-	   			Parameters.Constants.TimeLimit=95+0;
+	   			Parameters.Constants.TimeLimit=95;
 			break;
 			
 			case 10:
 	    		GameLight.GetComponent<Light>().intensity=0.4f;
 	    		Player.transform.position=new Vector3(-71.7f,2.2f,271.74f);
 	    		Player.GetComponent<SplineController>().goInReverse=false;
-	   			Parameters.Constants.TimeLimit=120+0;
+	   			Parameters.Constants.TimeLimit=120;
 			break;
 			
 			default:
