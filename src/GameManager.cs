@@ -157,7 +157,7 @@ void SetWeatherAndTimeOfDay()
 	    		Player.transform.position=new Vector3(-144.22f,2.2f,-29.95f);
 	    		Player.GetComponent<SplineController>().goInReverse=true;
 	    		Parameters.Constants.TimeLimit=41;
-			    GameLight.GetComponent<Light>().intensity=0.5f;
+			    GameLight.intensity=0.5f;
 			break;
 			
 			case 4:
@@ -167,7 +167,7 @@ void SetWeatherAndTimeOfDay()
 			break;
 			
 			case 5:
-	    		GameLight.GetComponent<Light>().intensity=0.63f;
+	    		GameLight.intensity=0.63f;
 	    		Player.transform.position=new Vector3(-232.3f,2.2f,240.1f);
 	    		Player.GetComponent<SplineController>().goInReverse=false;
 	    		Parameters.Constants.TimeLimit=35;
@@ -192,14 +192,14 @@ void SetWeatherAndTimeOfDay()
 			break;
 			
 			case 9:
-	    		GameLight.GetComponent<Light>().intensity=0.2f;
+	    		GameLight.intensity=0.2f;
 	    		Player.transform.position=new Vector3(-87.7f,2.2f,271.71f);
 	    		Player.GetComponent<SplineController>().goInReverse=true;
 	   			Parameters.Constants.TimeLimit=95;
 			break;
 			
 			case 10:
-	    		GameLight.GetComponent<Light>().intensity=0.4f;
+	    		GameLight.intensity=0.4f;
 	    		Player.transform.position=new Vector3(-71.7f,2.2f,271.74f);
 	    		Player.GetComponent<SplineController>().goInReverse=false;
 	   			Parameters.Constants.TimeLimit=120;
