@@ -51,7 +51,7 @@ public class MoveTrain : MonoBehaviour
 					rb.AddForce(v3Force);
 				}
 			
-			speedUI.GetComponent<Text>().text="Speed : "+Mathf.Round(trainspeed*1f)/1f +"KM/H";
+			speedUI.GetComponent<Text>().text="Speed : "+Mathf.Round(trainspeed) +"KM/H";
 			
 			// Pitch is speed over 100, so 50 gives 0.5. At 100 or more the last pitch is kept.
 			if(rb.velocity.magnitude<100 && Parameters.Variables.Sound)
