@@ -27,8 +27,8 @@ public class SplineTester : SplineController {
             // length 100 draws 20 segments; larger steps give a coarser curve.
             for (int i = 0; i < predictionLength; i += predictionStep){
                 // Velocity is updated before position, matching semi-implicit Euler integration.
-                vel += accel * Time.fixedDeltaTime * (float)(predictionStep);
-                newPos = pos + vel * Time.fixedDeltaTime * (float)(predictionStep);
+                vel += accel * Time.fixedDeltaTime * predictionStep;
+                newPos = pos + vel * Time.fixedDeltaTime * predictionStep;
                 Gizmos.DrawLine(pos, newPos);
 
                 pos = newPos;
