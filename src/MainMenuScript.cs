@@ -104,20 +104,20 @@ public class MainMenuScript : MonoBehaviour {
 		
 		if(PlayerPrefs.GetInt("sound")==1)
 			{
-			Maincamera.GetComponent<AudioSource>().audio.Play();
+			Maincamera.GetComponent<AudioSource>().Play();
 			Parameters.Variables.Sound=true;
 		    soundoffbutton.SetActive(false);
 			}
 		else if(PlayerPrefs.GetInt("sound")==0)
 			{
-			Maincamera.GetComponent<AudioSource>().audio.Pause();
+			Maincamera.GetComponent<AudioSource>().Pause();
 			Parameters.Variables.Sound=false;
 		   	soundoffbutton.SetActive(true);
 			}
 		}
 		else
 			{
-			Maincamera.GetComponent<AudioSource>().audio.Play();
+			Maincamera.GetComponent<AudioSource>().Play();
 			PlayerPrefs.SetInt("sound",1);
 			Parameters.Variables.Sound=true;
 			}
@@ -157,7 +157,7 @@ public class MainMenuScript : MonoBehaviour {
 		soundoffbutton.SetActive(true);
 		Parameters.Variables.Sound=false;
 		PlayerPrefs.SetInt("sound",0);
-		Maincamera.GetComponent<AudioSource>().audio.Pause();
+		Maincamera.GetComponent<AudioSource>().Pause();
 		}
     
     
@@ -166,6 +166,6 @@ public class MainMenuScript : MonoBehaviour {
 		soundoffbutton.SetActive(false);
 		PlayerPrefs.SetInt("sound",1); 
 		Parameters.Variables.Sound=true;
-		Maincamera.GetComponent<AudioSource>().audio.Play();
+		Maincamera.GetComponent<AudioSource>().Play();
 		}  
 }
