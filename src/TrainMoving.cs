@@ -120,11 +120,11 @@ public class TrainMoving : MonoBehaviour {
 	/// <summary>
 	/// Dispatches on the button name. "Next" returns to level selection, the same as Home.
 	/// </summary>
-	public void GamePlayButtons(Button breaks)
+	public void GamePlayButtons(Button button)
         {
 
        
-        switch(breaks.name)
+        switch(button.name)
         {
             case "BreakOn":
             breakson();
